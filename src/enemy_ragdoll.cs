@@ -1,0 +1,117 @@
+using UnityEngine;
+
+/// <summary>
+/// Lies as a ragdoll for TIME_DEAD seconds, fades out over TIME_FADEOUT seconds, then destroys its
+/// own GameObject.
+/// </summary>
+[System.Serializable]
+public class enemy_ragdoll : MonoBehaviour
+{
+	private int TIME_DEAD =  4;
+	private float TIME_FADEOUT =  0.5f;
+	private float timer;
+	private State state;
+	private SkinnedMeshRenderer skinRenderer;
+	public float killedVolume =  1f;
+	public AudioClip[] killedClips;
+	public AudioClip[] dieClips;
+	private ParticleEmitter emitter;
+	private director_tweak_vars directorScript;
+	
+	/// <summary>
+	/// Each call adds its own AudioSource so clips can overlap; the source is removed one second
+	/// after its clip ends.
+	/// </summary>
+	public AudioSource PlayLayeredSound (AudioClip clip, float volume, System.Object sounddesc) 
+	{
+		var mysource = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
+		mysource.clip = clip;
+		mysource.volume = volume;
+		mysource.rolloffFactor = 0.1f;
+		mysource.Play();
+		Destroy(mysource, (clip.length + 1));
+		return mysource;
+	}
+	
+	public void Start ()
+	{
+		directorScript = (director_tweak_vars)GameObject.Find("Director").GetComponent(typeof(director_tweak_vars));
+		timer = TIME_DEAD;
+		state = State.FLYING;
+		PlayLayeredSound(killedClips[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(killedClips, UnityEngine.Random.Range(0, killedClips.Length))], killedVolume, "KilledSound");
+		PlayLayeredSound(dieClips[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(dieClips, UnityEngine.Random.Range(0, dieClips.Length))], killedVolume, "DieSound");
+		emitter = (ParticleEmitter)gameObject.GetComponentInChildren(typeof(ParticleEmitter));
+		// Only enemyRagdolls below enemyRagdollsInAir keep the particle emitter on. This counter
+		// goes up here and down when fading starts.
+		if ((directorScript.enemyRagdolls < directorScript.enemyRagdollsInAir))
+		{
+			directorScript.enemyRagdolls = (directorScript.enemyRagdolls + 1);
+		}
+		else
+		{
+			emitter.emit = false;
+		}
+		
+	}
+	
+	public void Update ()
+	{
+		var tampTRUE = true;
+		timer -= Time.deltaTime;
+		switch (state)
+		{
+		case State.FLYING:
+			if ((timer <= 0))
+			{
+				skinRenderer = (SkinnedMeshRenderer)gameObject.GetComponentInChildren(typeof(SkinnedMeshRenderer));
+				// A Transparent/Diffuse copy of the skin material, with texture and colour carried
+				// over and alpha at 1, lets the fade change alpha.
+				Material tempFadingMaterial = new Material(Shader.Find("Transparent/Diffuse"));
+				tempFadingMaterial.mainTexture = (Texture)Boo.Lang.Runtime.RuntimeServices.Coerce(skinRenderer.material.mainTexture, typeof(Texture));//Coerce - Change an arguments type-tag to a specific type
+				tempFadingMaterial.color = skinRenderer.material.color;
+				var tempColor = new Color();
+				tempColor = tempFadingMaterial.color;
+				float tempFloat = 1f;
+				tempColor.a = tempFloat;
+				tempFadingMaterial.color = tempColor;
+				skinRenderer.material = tempFadingMaterial;				
+				// Kinematic bodies with no collisions keep the corpse still while it fades.
+				Component[] tempRigidBodies = (gameObject.GetComponentsInChildren(typeof(Rigidbody)));
+				foreach (Rigidbody tempRigidBody in tempRigidBodies){
+					tempRigidBody.isKinematic = true;
+					tempRigidBody.freezeRotation = true;
+					tempRigidBody.detectCollisions = false;
+				}
+				state = State.FADING;
+				// Decrement only when this ragdoll was counted in Start, so the shared count stays
+				// balanced.
+				if (emitter.emit == tampTRUE)
+				{
+					directorScript.enemyRagdolls = (directorScript.enemyRagdolls - 1);
+					emitter.emit = false;
+				}
+				
+				timer = TIME_FADEOUT;
+			}
+			
+			break;
+		case State.FADING:
+			if ((timer <= 0))
+			{
+				Destroy(gameObject);
+			}
+			
+			// Alpha follows the time left, e.g. 0.25 s of 0.5 s gives 0.5. Destroy takes effect at
+			// frame end, so this still runs on the last frame.
+			float tempFloat1 = (timer / TIME_FADEOUT);
+			var tempColor1 = new Color();
+			tempColor1 = skinRenderer.material.color;
+			float tempFloat2 = tempFloat1;
+			tempColor1.a = tempFloat2;
+			skinRenderer.material.color = tempColor1;
+			break;
+		}
+	}
+	
+	public void Main (){}
+}

@@ -68,7 +68,7 @@ public class enemy_attack_trigger : MonoBehaviour {
 			if (attackType == 1) {
 				if (bullyScript)
 					bullyScript.gameObject.SendMessage("OnShake");
-				GameObject.Find("Main Camera").SendMessage("Shake", 1);
+				GameObject.Find("Main Camera").SendMessage("Shake", 1f);
 			}
 			else if (attackType == 2)  {
 				if (bullyScript)

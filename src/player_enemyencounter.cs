@@ -3,10 +3,10 @@ using UnityEngine;
 
 public class player_enemyencounter : MonoBehaviour
 {
-	public double scareRadius=6;
-	public double minAttackRadius;
-	public double maxAttackRadius;
-	public double idleRadius;
+	public float scareRadius=6;
+	public float minAttackRadius;
+	public float maxAttackRadius;
+	public float idleRadius;
 	
 	public int maxBullyAttack;
 	

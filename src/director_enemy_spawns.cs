@@ -53,7 +53,7 @@ public class director_enemy_spawns : MonoBehaviour
 			enemyPos.z = center.z + Mathf.Sin(offset + i * angle ) * (radius);
 			enemy.transform.position = enemyPos;
 			enemy.transform.Rotate(Vector3.up, offset + i * shift);
-			enemy.SendMessage("SetType", 0);
+			enemy.SendMessage("SetType", (object)0);
 			enemy.name="Enemy";
 			
 			((enemy_movement)enemy.GetComponent(typeof(enemy_movement))).target=huntTarget;

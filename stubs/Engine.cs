@@ -23,7 +23,10 @@ namespace UnityEngine {
 		internal static List<Call> invokes = new List<Call>();
 		static List<MonoBehaviour> toWake = new List<MonoBehaviour>();
 		static List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
-		static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static Dictionary<(Type, string, Type), MethodInfo> methods = new Dictionary<(Type, string, Type), MethodInfo>();
+		// Goes up whenever an object or a component comes or goes.
+		internal static int version;
+		internal static int frames;
 		static bool inFrame;
 		static object levelAsked;
 
@@ -37,7 +40,7 @@ namespace UnityEngine {
 
 		// A fresh, empty scene at time 0.
 		public static void Reset() {
-			foreach (GameObject go in objects)
+			foreach (GameObject go in objects.ToArray())
 				Kill(go);
 			objects.Clear();
 			invokes.Clear();
@@ -56,6 +59,7 @@ namespace UnityEngine {
 
 		// Keeps an object and its children out of the scene: never woken, updated or found.
 		public static void Prefab(GameObject go) {
+			version++;
 			go.isPrefab = true;
 			objects.Remove(go);
 			foreach (Transform child in go.transform.children)
@@ -64,6 +68,7 @@ namespace UnityEngine {
 
 		public static void Step(float dt) {
 			inFrame = true;
+			frames++;
 			Time.deltaTime = dt;
 			Time.time += dt;
 			Time.timeSinceLevelLoad += dt;
@@ -71,13 +76,14 @@ namespace UnityEngine {
 			toWake.Clear();
 			foreach (MonoBehaviour script in waking)
 				Awake(script);
-			foreach (MonoBehaviour script in Scripts())
+			List<MonoBehaviour> scripts = Scripts();
+			foreach (MonoBehaviour script in scripts)
 				if (!script.started && script.enabled && script) {
 					script.started = true;
 					Run(script, "Start");
 				}
 			Physics.Step();
-			Every("Update");
+			Every(scripts, "Update");
 			foreach (Call call in invokes.FindAll(c => c.due <= Time.time)) {
 				invokes.Remove(call);
 				if (call.target)
@@ -86,9 +92,9 @@ namespace UnityEngine {
 			foreach (GameObject go in objects.ToArray())
 				foreach (Animation animation in go.GetComponents(typeof(Animation)))
 					animation.Advance(dt);
-			Every("LateUpdate");
+			Every(scripts, "LateUpdate");
 			labels.Clear();
-			Every("OnGUI");
+			Every(scripts, "OnGUI");
 			foreach (KeyValuePair<Object, float> due in destroys.FindAll(d => d.Value <= Time.time)) {
 				destroys.Remove(due);
 				Kill(due.Key);
@@ -108,8 +114,8 @@ namespace UnityEngine {
 			return scripts;
 		}
 
-		static void Every(string message) {
-			foreach (MonoBehaviour script in Scripts())
+		static void Every(List<MonoBehaviour> scripts, string message) {
+			foreach (MonoBehaviour script in scripts)
 				if (script.started && script.enabled && script)
 					Run(script, message);
 		}
@@ -136,7 +142,7 @@ namespace UnityEngine {
 		}
 
 		static MethodInfo Find(Type type, string name, object value, bool hasValue) {
-			string key = type.FullName + "." + name + (hasValue ? ":" + (value == null ? "null" : value.GetType().FullName) : "");
+			(Type, string, Type) key = (type, name, hasValue ? (value == null ? typeof(void) : value.GetType()) : null);
 			MethodInfo found;
 			if (methods.TryGetValue(key, out found))
 				return found;
@@ -187,6 +193,7 @@ namespace UnityEngine {
 		}
 
 		static void Kill(Object obj) {
+			version++;
 			if (obj is GameObject) {
 				GameObject go = (GameObject)obj;
 				foreach (Transform child in go.transform.children.ToArray())

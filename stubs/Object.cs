@@ -102,6 +102,7 @@ namespace UnityEngine {
 			transformComponent.owner = this;
 			components.Add(transformComponent);
 			Engine.objects.Add(this);
+			Engine.version++;
 		}
 
 		public Transform transform {
@@ -115,6 +116,7 @@ namespace UnityEngine {
 			Component c = (Component)Activator.CreateInstance(type);
 			c.owner = this;
 			components.Add(c);
+			Engine.version++;
 			if (c is MonoBehaviour)
 				Engine.Wake((MonoBehaviour)c);
 			return c;

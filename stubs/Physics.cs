@@ -42,21 +42,31 @@ namespace UnityEngine {
 		public Vector3 center;
 		public Vector3 size = Vector3.one;
 
-		public Rigidbody attachedRigidbody {
-			get {
-				for (Transform t = transform; t != null; t = t.parent)
-					if (t.GetComponent<Rigidbody>() != null)
-						return t.GetComponent<Rigidbody>();
-				return null;
-			}
+		// The rigidbody on this object or the nearest parent, set when the scene's colliders are
+		// gathered.
+		internal Rigidbody body;
+		internal Vector3 min;
+		internal Vector3 max;
+		int placedAt = -1;
+
+		// A rigidbody that detects no collisions takes its colliders out.
+		internal bool live {
+			get { return body == null || body.detectCollisions; }
 		}
 
-		internal Vector3 min {
-			get { return transform.position + center - size / 2; }
+		// Where the box stands now.
+		internal Collider Place() {
+			Vector3 p = transform.position + center;
+			min = p - size / 2;
+			max = p + size / 2;
+			placedAt = Engine.frames;
+			return this;
 		}
 
-		internal Vector3 max {
-			get { return transform.position + center + size / 2; }
+		// Rays see the boxes where the frame's physics step put them, as Unity's queries see the
+		// physics scene.
+		internal Collider Placed() {
+			return placedAt == Engine.frames ? this : Place();
 		}
 
 		internal bool Holds(Vector3 p) {
@@ -107,13 +117,15 @@ namespace UnityEngine {
 		// Moves the object and stands it on the top of a solid box beneath it.
 		public CollisionFlags Move(Vector3 motion) {
 			Vector3 to = transform.position + motion;
+			List<Collider> all = Physics.Colliders();
+			Place();
 			float bottom = min.y, bottomNext = bottom + motion.y;
 			float ground = float.NegativeInfinity;
 			Vector3 lo = min + new Vector3(motion.x, 0, motion.z), hi = max + new Vector3(motion.x, 0, motion.z);
-			foreach (Collider c in Physics.Colliders()) {
-				if (c.isTrigger || c == this || c.attachedRigidbody != null && c.attachedRigidbody == attachedRigidbody)
+			foreach (Collider c in all) {
+				if (c.isTrigger || !c.live || ReferenceEquals(c, this) || c.body != null && ReferenceEquals(c.body, body))
 					continue;
-				Vector3 top = c.max;
+				Vector3 top = c.Placed().max;
 				if (c.min.x <= hi.x && top.x >= lo.x && c.min.z <= hi.z && top.z >= lo.z && top.y <= bottom + 0.01f && top.y >= bottomNext)
 					ground = Mathf.Max(ground, top.y);
 			}
@@ -147,29 +159,38 @@ namespace UnityEngine {
 	public static class Physics {
 		public const int DefaultRaycastLayers = ~(1 << 2);
 		static HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>>();
+		static List<Collider> gathered = new List<Collider>();
+		static int gatheredAt = -1;
 
+		// The scene's colliders, gathered again only when objects or components came or went.
 		internal static List<Collider> Colliders() {
-			List<Collider> found = new List<Collider>();
-			foreach (GameObject go in Engine.objects.ToArray())
-				foreach (Collider c in go.GetComponents(typeof(Collider))) {
-					Rigidbody body = c.attachedRigidbody;
-					if (body == null || body.detectCollisions)
-						found.Add(c);
-				}
-			return found;
+			if (gatheredAt != Engine.version) {
+				gathered.Clear();
+				foreach (GameObject go in Engine.objects)
+					foreach (Collider c in go.GetComponents(typeof(Collider))) {
+						c.body = null;
+						for (Transform t = c.transform; t != null && c.body == null; t = t.parent)
+							c.body = t.GetComponent<Rigidbody>();
+						gathered.Add(c);
+					}
+				gatheredAt = Engine.version;
+			}
+			return gathered;
 		}
 
 		// One physics step: trigger enter and stay, then particle hits.
 		internal static void Step() {
-			List<Collider> all = Colliders();
+			List<Collider> all = Colliders().FindAll(c => c.live);
+			foreach (Collider c in all)
+				c.Place();
 			HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();
 			List<KeyValuePair<Collider, Collider>> pairs = new List<KeyValuePair<Collider, Collider>>();
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++) {
 					Collider a = all[i], b = all[j];
-					if (!a.isTrigger && !b.isTrigger || a.gameObject == b.gameObject)
+					if (!a.isTrigger && !b.isTrigger || ReferenceEquals(a.gameObject, b.gameObject))
 						continue;
-					if (a.attachedRigidbody != null && a.attachedRigidbody == b.attachedRigidbody)
+					if (a.body != null && ReferenceEquals(a.body, b.body))
 						continue;
 					if (a.Overlaps(b))
 						pairs.Add(new KeyValuePair<Collider, Collider>(a, b));
@@ -187,7 +208,7 @@ namespace UnityEngine {
 						continue;
 					HashSet<GameObject> hit = new HashSet<GameObject>();
 					foreach (Collider c in all)
-						if (c && c.gameObject != go && c.DistanceTo(emitter.transform.position) <= ParticleEmitter.reach && hit.Add(c.gameObject))
+						if (c && !ReferenceEquals(c.gameObject, go) && c.DistanceTo(emitter.transform.position) <= ParticleEmitter.reach && hit.Add(c.gameObject))
 							c.gameObject.SendMessage("OnParticleCollision", go, SendMessageOptions.DontRequireReceiver);
 				}
 		}
@@ -197,9 +218,8 @@ namespace UnityEngine {
 			if (!c || !other)
 				return;
 			c.gameObject.SendMessage(message, other, SendMessageOptions.DontRequireReceiver);
-			Rigidbody body = c.attachedRigidbody;
-			if (body != null && body.gameObject != c.gameObject)
-				body.gameObject.SendMessage(message, other, SendMessageOptions.DontRequireReceiver);
+			if (c.body != null && c.body.gameObject != c.gameObject)
+				c.body.gameObject.SendMessage(message, other, SendMessageOptions.DontRequireReceiver);
 		}
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) {
@@ -221,7 +241,7 @@ namespace UnityEngine {
 			Vector3 dir = direction.normalized;
 			bool found = false;
 			foreach (Collider c in Colliders()) {
-				if ((layerMask & (1 << c.gameObject.layer)) == 0 || c.Holds(origin))
+				if ((layerMask & (1 << c.gameObject.layer)) == 0 || !c.live || c.Placed().Holds(origin))
 					continue;
 				float d;
 				Vector3 normal;

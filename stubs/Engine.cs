@@ -19,7 +19,8 @@ namespace UnityEngine {
 			}
 		}
 
-		internal static List<GameObject> objects = new List<GameObject>();
+		// The live scene objects, in the order they were made.
+		public static List<GameObject> objects = new List<GameObject>();
 		internal static List<Call> invokes = new List<Call>();
 		static List<MonoBehaviour> toWake = new List<MonoBehaviour>();
 		static List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();

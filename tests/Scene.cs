@@ -1,0 +1,34 @@
+using System;
+using UnityEngine;
+
+// Shortcuts into the example's level "first" for the tests.
+public static class Scene {
+	public static void First() {
+		Game.print = line => { };
+		Game.Start("first");
+	}
+
+	public static GameObject Player {
+		get { return GameObject.Find("Player"); }
+	}
+
+	public static director_tweak_vars Director {
+		get { return GameObject.Find("Director").GetComponent<director_tweak_vars>(); }
+	}
+
+	// Whether a sound whose clip name starts with the given field name plays on the object.
+	public static bool Sounds(GameObject go, string clip) {
+		foreach (AudioSource source in go.GetComponents(typeof(AudioSource)))
+			if (source.isPlaying && source.clip.name.StartsWith(clip))
+				return true;
+		return false;
+	}
+
+	public static enemy_movement[] Bullies() {
+		return Engine.objects.FindAll(go => go.name == "Enemy").ConvertAll(go => go.GetComponent<enemy_movement>()).ToArray();
+	}
+
+	public static bool NoErrors() {
+		return Engine.log.FindAll(line => line.StartsWith("Error")).Count == 0;
+	}
+}

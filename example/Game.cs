@@ -87,7 +87,7 @@ public static class Game {
 		if (!player || !director)
 			return line;
 		player_bloodpoints blood = player.GetComponent<player_bloodpoints>();
-		line += " player " + player.transform.position + " blood " + blood.blood + " kills " + blood.kills1 + "/" + blood.kills2 + "/" + blood.kills3;
+		line += " player " + player.transform.position + (player.GetComponent<player_movement>().isStunned ? " stunned" : "") + " blood " + blood.blood + " kills " + blood.kills1 + "/" + blood.kills2 + "/" + blood.kills3;
 		line += " bullies " + director.GetComponent<director_tweak_vars>().GetNumBullies();
 		line += " label " + string.Join(" ", Engine.labels);
 		GameObject stats = GameObject.Find("Stats");

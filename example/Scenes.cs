@@ -22,7 +22,7 @@ public static class Scenes {
 		GameObject environment = Make("Environment", Vector3.zero, null);
 		environment.AddComponent<environment_turnoff_shadows>();
 		Solid(Make("SchoolYard_Ground_Geo", new Vector3(0, -0.5f, 0), environment.transform), new Vector3(140, 1, 60), ground);
-		Solid(Make("Wall", new Vector3(8, 1, 4), environment.transform), new Vector3(1, 3, 8), walls);
+		Solid(Make("Wall", new Vector3(-2, 1, 0), environment.transform), new Vector3(1, 3, 8), walls);
 		Solid(Make("Wall", new Vector3(-12, 1, -8), environment.transform), new Vector3(10, 3, 1), walls);
 		Solid(Make("Wall", new Vector3(20, 1, 15), environment.transform), new Vector3(1, 3, 10), walls);
 
@@ -74,7 +74,7 @@ public static class Scenes {
 
 		SpawnPoint(new Vector3(-40, 0, 15), new Vector3(10, 0, -5), enemy, player);
 		SpawnPoint(new Vector3(40, 0, -15), new Vector3(-10, 0, 5), enemy, player);
-		SpawnPoint(new Vector3(0, 0, 25), new Vector3(0, 0, -10), enemy, player);
+		SpawnPoint(new Vector3(0, 0, 25), new Vector3(3, 0, -10), enemy, player);
 	}
 
 	static GameObject Player(GameObject splat, GameObject scoreHolder) {
@@ -154,8 +154,8 @@ public static class Scenes {
 		spawner.SpawnObject = enemy;
 		spawner.huntTarget = player;
 		spawner.enemyTextures = new Texture[] { new Texture2D("bully0"), new Texture2D("bully1"), new Texture2D("bully2") };
-		GameObject target = Make("Target", position + step, point.transform);
-		Make("Target", position + step * 2, target.transform);
+		GameObject target = Make("Target", step, point.transform);
+		Make("Target", step, target.transform);
 	}
 
 	// Made at a local position under the parent, or at a world position.

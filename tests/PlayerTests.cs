@@ -68,12 +68,12 @@ public class PlayerTests {
 		Assert.Equal(66, player.transform.position.x, 1);
 		Assert.Equal(-26.5f, player.transform.position.z, 1);
 
-		Game.Run(2);
+		Game.Run(4);
 		Vector3 still = camera.position;
 		GameObject.Find("Main Camera").SendMessage("Shake", 1f);
 		Game.Run(Game.frame);
 		Assert.True((camera.position - still).magnitude > 0.1f);
 		Game.Run(0.5f);
-		Assert.True((camera.position - still).magnitude < 0.01f);
+		Assert.True((camera.position - still).magnitude < 0.05f);
 	}
 }

@@ -28,6 +28,23 @@ public static class Scene {
 		return Engine.objects.FindAll(go => go.name == "Enemy").ConvertAll(go => go.GetComponent<enemy_movement>()).ToArray();
 	}
 
+	public static State StateOf(enemy_movement bully) {
+		return (State)typeof(enemy_movement).GetField("state", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(bully);
+	}
+
+	// Only this bully is left, standing still at the given distance in front of the player; the
+	// player's attack slots are taken, so it starts no attack of its own.
+	public static enemy_movement OneBully(float distance) {
+		enemy_movement[] bullies = Bullies();
+		for (int i = 1; i < bullies.Length; i++)
+			UnityEngine.Object.Destroy(bullies[i].gameObject);
+		bullies[0].transform.position = Player.transform.position + Player.transform.forward * distance + Vector3.up;
+		bullies[0].speed = 0;
+		Player.GetComponent<player_enemyencounter>().StartAttack();
+		Player.GetComponent<player_enemyencounter>().StartAttack();
+		return bullies[0];
+	}
+
 	public static bool NoErrors() {
 		return Engine.log.FindAll(line => line.StartsWith("Error")).Count == 0;
 	}

@@ -286,11 +286,11 @@ namespace UnityEngine {
 			copy.Copied();
 		}
 
-		// The copy wakes at once in a frame; one made by the host wakes at the next frame.
+		// A copy wakes at once.
 		internal static void WakeCopy(Object copy) {
 			GameObject go = copy is GameObject ? (GameObject)copy : ((Component)copy).gameObject;
 			foreach (MonoBehaviour script in go.GetComponentsInChildren<MonoBehaviour>())
-				Wake(script);
+				Awake(script);
 		}
 	}
 

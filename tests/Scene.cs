@@ -36,13 +36,18 @@ public static class Scene {
 	// player's attack slots are taken, so it starts no attack of its own.
 	public static enemy_movement OneBully(float distance) {
 		enemy_movement[] bullies = Bullies();
-		for (int i = 1; i < bullies.Length; i++)
+		enemy_movement kept = bullies[bullies.Length - 1];
+		for (int i = 0; i < bullies.Length - 1; i++)
 			UnityEngine.Object.Destroy(bullies[i].gameObject);
-		bullies[0].transform.position = Player.transform.position + Player.transform.forward * distance + Vector3.up;
-		bullies[0].speed = 0;
+		kept.transform.position = Player.transform.position + Player.transform.forward * distance + Vector3.up;
+		kept.speed = 0;
 		Player.GetComponent<player_enemyencounter>().StartAttack();
 		Player.GetComponent<player_enemyencounter>().StartAttack();
-		return bullies[0];
+		return kept;
+	}
+
+	public static GameObject[] Named(string prefix) {
+		return Engine.objects.FindAll(go => go.name.StartsWith(prefix)).ToArray();
 	}
 
 	public static bool NoErrors() {

@@ -22,7 +22,7 @@ public static class Scenes {
 		GameObject environment = Make("Environment", Vector3.zero, null);
 		environment.AddComponent<environment_turnoff_shadows>();
 		Solid(Make("SchoolYard_Ground_Geo", new Vector3(0, -0.5f, 0), environment.transform), new Vector3(140, 1, 60), ground);
-		Solid(Make("Wall", new Vector3(-2, 1, 0), environment.transform), new Vector3(1, 3, 8), walls);
+		Solid(Make("Wall", new Vector3(2, 1, 0), environment.transform), new Vector3(1, 3, 8), walls);
 		Solid(Make("Wall", new Vector3(-12, 1, -8), environment.transform), new Vector3(10, 3, 1), walls);
 		Solid(Make("Wall", new Vector3(20, 1, 15), environment.transform), new Vector3(1, 3, 10), walls);
 
@@ -47,7 +47,8 @@ public static class Scenes {
 		spawns.spawnType = enemy.transform;
 		spawns.huntTarget = player;
 
-		GameObject camera = Make("Main Camera", new Vector3(0, 3, -5), null);
+		GameObject camera = Make("Main Camera", new Vector3(5, 3, 0), null);
+		camera.transform.rotation = Quaternion.Euler(0, -90, 0);
 		camera.tag = "MainCamera";
 		camera.AddComponent<Camera>();
 		camera.AddComponent<camera_follow_player>().target = player.transform;
@@ -78,7 +79,9 @@ public static class Scenes {
 	}
 
 	static GameObject Player(GameObject splat, GameObject scoreHolder) {
+		// The player starts facing west, where the first bullies come from.
 		GameObject player = Make("Player", Vector3.zero, null);
+		player.transform.rotation = Quaternion.Euler(0, -90, 0);
 		player.tag = "Player";
 		CharacterController body = player.AddComponent<CharacterController>();
 		body.center = new Vector3(0, 1, 0);
@@ -96,9 +99,10 @@ public static class Scenes {
 		player.AddComponent<player_enemyencounter>().splater = splat;
 		Sounds(player.AddComponent<player_sound>());
 
-		GameObject sword = Make("Sword", new Vector3(0.4f, 1, 0), player.transform);
+		// The box is as wide as the slash's sweep.
+		GameObject sword = Make("Sword", new Vector3(0, 1, 0), player.transform);
 		sword.layer = ignoreRaycast;
-		Trigger(sword, new Vector3(0.3f, 0.3f, 1.2f));
+		Trigger(sword, new Vector3(1.6f, 1, 1.2f));
 		ParticleEmitter blood = sword.AddComponent<ParticleEmitter>();
 		blood.emit = false;
 		player_sword_trigger swordScript = sword.AddComponent<player_sword_trigger>();

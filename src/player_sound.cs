@@ -113,6 +113,8 @@ public class player_sound : MonoBehaviour
 		// The two step sources persist and are reused. Every other sound gets its own temporary
 		// source.
 		this.rightSource.volume = this.leftSource.volume = this.stepsVolume;
+		// Both marks at zero mean no step cycle is running, so a walk from the first frame starts one.
+		this.startOfRight = this.startOfLeft = 0;
 		// The opening line occupies the bear channel, so idle, hurt and other bear lines wait
 		// until it is destroyed.
 		this.bearSource = (AudioSource)self.PlayLayeredSound(this.firstClip, this.bearVolume, "firstSound");

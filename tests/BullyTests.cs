@@ -71,6 +71,7 @@ public class BullyTests {
 	public void BulliesIdleThenSearchRoundTheWallThenStandOffAndAttack() {
 		Scene.First();
 		GameObject player = Scene.Player;
+		player.transform.position = new Vector3(3.5f, 0, 0);
 		Game.Run(1.9f);
 		foreach (enemy_movement bully in Scene.Bullies())
 			Assert.Equal(State.IDLE, Scene.StateOf(bully));

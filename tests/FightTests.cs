@@ -77,21 +77,22 @@ public class FightTests {
 		Scene.First();
 		Game.Run(Game.frame);
 		GameObject splat = Scene.Player.GetComponent<player_enemyencounter>().splater;
-		Object.Destroy(Object.Instantiate(splat, new Vector3(-4, 1, 0), Quaternion.identity));
+		Object.Destroy(Object.Instantiate(splat, new Vector3(4, 1, 0), Quaternion.identity));
 		GameObject[] drips = Scene.Named("drip");
 		Assert.InRange(drips.Length, 1, 81);
 		Assert.Contains(drips, d => Mathf.Abs(d.transform.position.y - 0.1f) < 0.01f);
-		Assert.Contains(drips, d => Mathf.Abs(d.transform.position.x + 2.6f) < 0.01f);
+		Assert.Contains(drips, d => Mathf.Abs(d.transform.position.x - 2.6f) < 0.01f);
 		foreach (GameObject drip in drips) {
-			Assert.InRange((drip.transform.position - new Vector3(-4, 1, 0)).magnitude, 0, 10.2f);
+			Assert.InRange((drip.transform.position - new Vector3(4, 1, 0)).magnitude, 0, 10.2f);
 			Assert.Equal(drip.transform.localScale.x, drip.transform.localScale.z);
 		}
 		Game.Run(5.1f);
 		Assert.Empty(Scene.Named("drip"));
 
 		Game.Run(0.1f, "mouse0", "Mouse=512,200");
-		GameObject click = Scene.Named("splat")[0];
-		Assert.Equal(2.5f, click.transform.position.y, 2);
+		RaycastHit hit;
+		Physics.Raycast(Camera.main.ScreenPointToRay(new Vector3(512, 200, 0)), out hit, float.PositiveInfinity);
+		Assert.Equal(hit.point + hit.normal * 2.5f, Scene.Named("splat")[0].transform.position);
 		Game.Run(0.5f);
 		Assert.Empty(Scene.Named("splat"));
 	}

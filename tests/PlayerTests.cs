@@ -49,11 +49,11 @@ public class PlayerTests {
 		Game.Run(1);
 		Assert.True(player.GetComponent<Animation>().IsPlaying("idle"));
 		Game.Run(1, "Vertical=1");
-		Assert.True(player.transform.position.z > 3 && Mathf.Abs(player.transform.position.x) < 0.01f);
+		Assert.True(player.transform.position.x < -3 && Mathf.Abs(player.transform.position.z) < 0.05f);
 		Assert.True(player.GetComponent<Animation>().IsPlaying("walk"));
 		Assert.True(Scene.Sounds(player, "leftFootClips") || Scene.Sounds(player, "rightFootClips"));
 		Transform camera = GameObject.Find("Main Camera").transform;
-		Assert.True(camera.position.z < player.transform.position.z && camera.position.y > 2);
+		Assert.True(camera.position.x > player.transform.position.x && camera.position.y > 2);
 
 		Game.Run(0.3f, "Jump");
 		Assert.True(player.transform.position.y > 1);

@@ -68,7 +68,7 @@ public static class Scenes {
 			hud.teddyTexture[i] = new Texture2D("teddy" + i);
 		Make("Stats", Vector3.zero, null).AddComponent<gui_text>();
 
-		GameObject finish = Make("FinishZone", new Vector3(40, 1, 0), null);
+		GameObject finish = Make("FinishZone", new Vector3(-10, 1, 0), null);
 		finish.layer = ignoreRaycast;
 		Trigger(finish, new Vector3(6, 2, 6));
 		finish.AddComponent<finish_zone>();

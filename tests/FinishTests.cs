@@ -11,7 +11,7 @@ public class FinishTests {
 		blood.kills1 = 3;
 		blood.kills3 = 1;
 		blood.blood = 99;
-		player.transform.position = new Vector3(40, 0, 0);
+		player.transform.position = new Vector3(-10, 0, 0);
 		Game.Run(0.5f);
 		Assert.Equal("first", Game.level);
 		blood.blood = 100;

@@ -210,40 +210,30 @@ namespace Boo.Lang.Runtime {
 			return IntKind;
 		}
 
-		// Float results are computed in double and rounded back, which gives the same result as float arithmetic.
+		// Comparisons and float results are computed in double; a float result is rounded back, which
+		// gives the same result as float arithmetic.
 		static object NumericOperator(string operatorName, object lhs, object rhs) {
 			int kind = Math.Max(Kind(lhs), Kind(rhs));
-			if (kind >= FloatKind) {
-				double a = Convert.ToDouble(lhs);
-				double b = Convert.ToDouble(rhs);
-				switch (operatorName) {
-					case "op_LessThan": return a < b;
-					case "op_LessThanOrEqual": return a <= b;
-					case "op_GreaterThan": return a > b;
-					case "op_GreaterThanOrEqual": return a >= b;
-					case "op_Equality": return a == b;
-				}
-				double result = FloatingArithmetic(operatorName, a, b);
-				if (kind == DoubleKind) {
-					return result;
-				}
-				return (float)result;
-			} else {
-				long a = Convert.ToInt64(lhs);
-				long b = Convert.ToInt64(rhs);
-				switch (operatorName) {
-					case "op_LessThan": return a < b;
-					case "op_LessThanOrEqual": return a <= b;
-					case "op_GreaterThan": return a > b;
-					case "op_GreaterThanOrEqual": return a >= b;
-					case "op_Equality": return a == b;
-				}
-				long result = IntegerArithmetic(operatorName, a, b);
-				if (kind == LongKind) {
-					return result;
-				}
-				return unchecked((int)result);
+			double a = Convert.ToDouble(lhs);
+			double b = Convert.ToDouble(rhs);
+			switch (operatorName) {
+				case "op_LessThan": return a < b;
+				case "op_LessThanOrEqual": return a <= b;
+				case "op_GreaterThan": return a > b;
+				case "op_GreaterThanOrEqual": return a >= b;
+				case "op_Equality": return a == b;
 			}
+			if (kind == DoubleKind) {
+				return FloatingArithmetic(operatorName, a, b);
+			}
+			if (kind == FloatKind) {
+				return (float)FloatingArithmetic(operatorName, a, b);
+			}
+			long result = IntegerArithmetic(operatorName, Convert.ToInt64(lhs), Convert.ToInt64(rhs));
+			if (kind == LongKind) {
+				return result;
+			}
+			return unchecked((int)result);
 		}
 
 		static double FloatingArithmetic(string operatorName, double a, double b) {

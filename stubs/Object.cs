@@ -93,9 +93,6 @@ namespace UnityEngine {
 		internal bool isPrefab;
 		internal bool kept;
 
-		public GameObject() : this("New Game Object") {
-		}
-
 		public GameObject(string name) {
 			this.name = name;
 			transformComponent = new Transform();

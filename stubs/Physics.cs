@@ -4,7 +4,7 @@
 using System.Collections.Generic;
 
 namespace UnityEngine {
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { Impulse }
 
 	public enum CollisionFlags { None = 0, CollidedBelow = 4 }
 
@@ -23,13 +23,9 @@ namespace UnityEngine {
 		public float mass = 1;
 		public Vector3 velocity;
 
+		// An impulse changes the velocity at once.
 		public void AddForce(Vector3 force, ForceMode mode) {
-			if (mode == ForceMode.Impulse)
-				velocity += force / mass;
-			else if (mode == ForceMode.VelocityChange)
-				velocity += force;
-			else
-				velocity += force * Time.deltaTime / (mode == ForceMode.Force ? mass : 1);
+			velocity += force / mass;
 		}
 	}
 

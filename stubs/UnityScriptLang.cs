@@ -6,7 +6,7 @@ using Boo.Lang.Runtime;
 
 namespace UnityScript.Lang {
 	// UnityScript's dynamic array of untyped items.
-	public class Array : IEnumerable {
+	public class Array {
 		List<object> items = new List<object>();
 
 		public Array() {
@@ -22,7 +22,6 @@ namespace UnityScript.Lang {
 
 		public object this[int index] {
 			get { return items[index]; }
-			set { items[index] = value; }
 		}
 
 		public void Add(object item) {
@@ -31,10 +30,6 @@ namespace UnityScript.Lang {
 
 		public void RemoveAt(int index) {
 			items.RemoveAt(index);
-		}
-
-		public IEnumerator GetEnumerator() {
-			return items.GetEnumerator();
 		}
 	}
 

@@ -282,15 +282,11 @@ namespace UnityEngine {
 	}
 
 	public static class Random {
-		static int currentSeed;
 		static System.Random rng = new System.Random();
 
+		// The host sets it so that runs repeat.
 		public static int seed {
-			get { return currentSeed; }
-			set {
-				currentSeed = value;
-				rng = new System.Random(value);
-			}
+			set { rng = new System.Random(value); }
 		}
 
 		public static float Range(float min, float max) {
@@ -318,9 +314,6 @@ namespace UnityEngine {
 
 	public struct Color {
 		public float r, g, b, a;
-
-		public Color(float r, float g, float b) : this(r, g, b, 1f) {
-		}
 
 		public Color(float r, float g, float b, float a) {
 			this.r = r;
@@ -356,7 +349,6 @@ namespace UnityEngine {
 
 		public Vector3 origin {
 			get { return rayOrigin; }
-			set { rayOrigin = value; }
 		}
 
 		// Always kept at unit length.

@@ -56,10 +56,6 @@ namespace UnityEngine {
 			get { return rotation * Vector3.right; }
 		}
 
-		public Vector3 up {
-			get { return rotation * Vector3.up; }
-		}
-
 		public Vector3 TransformPoint(Vector3 point) {
 			return position + rotation * Vector3.Scale(lossyScale, point);
 		}

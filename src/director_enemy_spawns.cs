@@ -52,7 +52,7 @@ public class director_enemy_spawns : MonoBehaviour
 			enemyPos.x = center.x + Mathf.Cos(offset + i * angle ) * (radius);
 			enemyPos.z = center.z + Mathf.Sin(offset + i * angle ) * (radius);
 			enemy.transform.position = enemyPos;
-			enemy.transform.Rotate(Vector3.up, offset + i * shift);
+			enemy.transform.Rotate(Vector3.up, offset * Mathf.Rad2Deg + i * shift);
 			enemy.SendMessage("SetType", (object)0);
 			enemy.name="Enemy";
 			

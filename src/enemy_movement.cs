@@ -49,10 +49,10 @@ public class enemy_movement : MonoBehaviour {
 	private enemy_attack_trigger stompScript;
 	
 	/// <summary>
-	/// Taken from the field defaults at construction; 10 degrees becomes about 0.1745 radians per
+	/// Taken from the fields as set on the object; 10 degrees becomes about 0.1745 radians per
 	/// search step.
 	/// </summary>
-	public enemy_movement() {
+	public void Awake() {
 		TURN_SPEED = turnSpeed;
 		ANGULAR_INTERVAL = angularInterval * 0.0174532924f;
 	}
@@ -79,7 +79,7 @@ public class enemy_movement : MonoBehaviour {
 			
 		hitPoints = numHitPoints;	
 		
-		Vector3 lastTarget = target.transform.position;
+		Vector3 lastTarget = target ? target.transform.position : Vector3.zero;
 		
 		float randomize = Random.Range(0.0f,AI_INTERVAL);
 		

@@ -74,6 +74,7 @@ public class enemy_ragdoll : MonoBehaviour
 				float tempFloat = 1f;
 				tempColor.a = tempFloat;
 				tempFadingMaterial.color = tempColor;
+				Destroy(skinRenderer.material);
 				skinRenderer.material = tempFadingMaterial;				
 				// Kinematic bodies with no collisions keep the corpse still while it fades.
 				Component[] tempRigidBodies = (gameObject.GetComponentsInChildren(typeof(Rigidbody)));
@@ -98,6 +99,7 @@ public class enemy_ragdoll : MonoBehaviour
 		case State.FADING:
 			if ((timer <= 0))
 			{
+				Destroy(skinRenderer.material);
 				Destroy(gameObject);
 			}
 			

@@ -30,6 +30,7 @@ public class enemy_sound : MonoBehaviour
 	public float wooshVolume =  1f;
 	public AudioClip[] wooshClips;
 	private System.Object idleStart;
+	private int idleDelay;
 	public int minSecondsBetweenIdleSounds =  2;
 	public int maxSecondsBetweenIdleSounds =  10;
 	public AudioClip[] idleClips;
@@ -69,13 +70,14 @@ public class enemy_sound : MonoBehaviour
 		// start a fresh cycle on the left foot.
 		startOfRight = (startOfLeft = 0);
 		idleStart = Time.time;
+		idleDelay = UnityEngine.Random.Range(minSecondsBetweenIdleSounds, maxSecondsBetweenIdleSounds);
 	}
 	
 	public void Update ()
 	{
-		// The delay is drawn again every frame. Integer Random.Range excludes the maximum, so each
-		// draw lies from 2 to 9 s.
-		if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThanOrEqual", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", idleStart, UnityEngine.Random.Range(minSecondsBetweenIdleSounds, maxSecondsBetweenIdleSounds)), Time.time)))
+		// The delay is drawn each time the idle timer restarts. Integer Random.Range excludes the
+		// maximum, so each draw lies from 2 to 9 s.
+		if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThanOrEqual", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", idleStart, idleDelay), Time.time)))
 		{
 			// speakSource tests false once PlayLayeredSound has destroyed it, so idle and attack
 			// voices never overlap.
@@ -87,6 +89,7 @@ public class enemy_sound : MonoBehaviour
 			// The idle timer restarts even when a voice was still playing and the idle clip was
 			// skipped.
 			idleStart = Time.time;
+			idleDelay = UnityEngine.Random.Range(minSecondsBetweenIdleSounds, maxSecondsBetweenIdleSounds);
 		}
 		
 	}

@@ -97,6 +97,18 @@ public class BullyTests {
 	}
 
 	[Fact]
+	public void TheTurnSpeedSetOnTheBullyIsTheOneItTurnsBy() {
+		Scene.First();
+		GameObject.Find("Director").GetComponent<director_enemy_spawns>().spawnType.GetComponent<enemy_movement>().turnSpeed = 60;
+		Game.Run(0.1f);
+		foreach (enemy_movement bully in Scene.Bullies()) {
+			Vector3 toPlayer = Scene.Player.transform.position - bully.transform.position;
+			toPlayer.y = 0;
+			Assert.True(Vector3.Dot(bully.transform.forward, toPlayer.normalized) > 0.9998f);
+		}
+	}
+
+	[Fact]
 	public void AnAttackGivesItsSlotBackWhenItEndsOrIsHit() {
 		Scene.First();
 		Game.Run(2.1f);

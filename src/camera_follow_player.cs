@@ -14,7 +14,7 @@ public class camera_follow_player : MonoBehaviour
 	private float shakePower = 0.0f;
 	private float maxShakePower = 0.4f;
 	private float curShakeAngle = 360 - 36;
-	private float isShaking = 0.0f;
+	private float shakeTimeLeft = 0.0f;
 	
 	/// <summary>
 	/// LateUpdate runs after all Update calls, so the target has already moved this frame.
@@ -38,21 +38,21 @@ public class camera_follow_player : MonoBehaviour
 		 lookAtPos = target.position;
 		lookAtPos.y = lookAtPos.y +lookAtAddedHeight;
 		transform.LookAt(lookAtPos);
-		if (isShaking>0) {
+		if (shakeTimeLeft>0) {
 			// The angle jumps a random 90 to 270 degrees each frame, so the offset keeps flipping
 			// sides.
 			curShakeAngle+=UnityEngine.Random.Range(Mathf.PI/2, Mathf.PI * 3/2);
 			// The offset fades linearly to zero. Shake(0.5) starts at 0.5 * 0.4 = 0.2 units.
-			float shakeOffsetFromCamPos=isShaking/shakeDuration * shakePower;
+			float shakeOffsetFromCamPos=shakeTimeLeft/shakeDuration * shakePower;
 			transform.Translate(shakeOffsetFromCamPos*Mathf.Cos(curShakeAngle),0,shakeOffsetFromCamPos*Mathf.Sin(curShakeAngle));
 		}
 		// This goes below zero when idle; only positive values shake.
-		isShaking-=Time.deltaTime;
+		shakeTimeLeft-=Time.deltaTime;
 	}
 	
 	public void Shake(float percent)//0 to 1
 	{
-		isShaking=shakeDuration;
+		shakeTimeLeft=shakeDuration;
 		shakePower=percent*maxShakePower;
 	}
 }

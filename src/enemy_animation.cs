@@ -29,13 +29,13 @@ public class enemy_animation : MonoBehaviour {
 	}
 	
 	public void Start () {
-		director_tweak_vars tempDS = GameObject.Find("Director").GetComponent<director_tweak_vars>();
+		director_tweak_vars directorScript = GameObject.Find("Director").GetComponent<director_tweak_vars>();
 		
-		if (tempDS) {
-			animation["walk"].speed = tempDS.enemySpeed[type] * 0.375f;
-			animation["backup"].speed = tempDS.enemySpeed[type];
-			animation["slap"].speed = tempDS.enemySpeed[type] * 0.8f;
-			animation["stomp"].speed = tempDS.enemySpeed[type] * 0.8f;	
+		if (directorScript) {
+			animation["walk"].speed = directorScript.enemySpeed[type] * 0.375f;
+			animation["backup"].speed = directorScript.enemySpeed[type];
+			animation["slap"].speed = directorScript.enemySpeed[type] * 0.8f;
+			animation["stomp"].speed = directorScript.enemySpeed[type] * 0.8f;	
 		}
 	}
 	

@@ -54,7 +54,7 @@ public class enemy_movement : MonoBehaviour {
 	/// </summary>
 	public void Awake() {
 		TURN_SPEED = turnSpeed;
-		ANGULAR_INTERVAL = angularInterval * 0.0174532924f;
+		ANGULAR_INTERVAL = angularInterval * Mathf.Deg2Rad;
 	}
 	
 	public void SetType(int strength) {
@@ -111,9 +111,9 @@ public class enemy_movement : MonoBehaviour {
 		
 		
 		//CALCULATE DISTANCE <for sheer code reusability>
-		Vector3 tempPos = transform.position - target.transform.position;
-		tempPos.y = 0;
-		float distance = tempPos.magnitude;
+		Vector3 offsetFromTarget = transform.position - target.transform.position;
+		offsetFromTarget.y = 0;
+		float distance = offsetFromTarget.magnitude;
         
         
         //IF THE PLAYER IS DEAD
@@ -317,17 +317,17 @@ public class enemy_movement : MonoBehaviour {
 		directorScript.DecNumBullies();
 		animation.Stop();//leave it on ground		
 		//instantiate ragadoll at the same place
-		GameObject tempRagdoll = (GameObject)Instantiate(Ragdoll);
-		tempRagdoll.transform.position = transform.position;
-		tempRagdoll.transform.rotation = transform.rotation;
+		GameObject ragdoll = (GameObject)Instantiate(Ragdoll);
+		ragdoll.transform.position = transform.position;
+		ragdoll.transform.rotation = transform.rotation;
 		
 		//pass over material
-		tempRagdoll.transform.GetComponentInChildren<SkinnedMeshRenderer>().material.mainTexture = 
+		ragdoll.transform.GetComponentInChildren<SkinnedMeshRenderer>().material.mainTexture = 
 			GetComponentInChildren<SkinnedMeshRenderer>().material.mainTexture;
 			
 		//makes sure all joints are at their orders
 		CharacterJoint[] origJoints = gameObject.GetComponentsInChildren<CharacterJoint>();
-		CharacterJoint[] newJoints = tempRagdoll.GetComponentsInChildren<CharacterJoint>();
+		CharacterJoint[] newJoints = ragdoll.GetComponentsInChildren<CharacterJoint>();
 		// The pose is copied by index, so both hierarchies must list their joints in the same
 		// order and the ragdoll needs at least as many.
 		for(int i=0;i<origJoints.Length;i++)
@@ -339,12 +339,12 @@ public class enemy_movement : MonoBehaviour {
 		
 		
 		//ragdoll is created... now add a force to it
-		Rigidbody[] rigidBodies = tempRagdoll.GetComponentsInChildren<Rigidbody>();
+		Rigidbody[] rigidBodies = ragdoll.GetComponentsInChildren<Rigidbody>();
 		// Destroy takes effect at the end of the frame, so transform is still readable here; every
 		// body part gets the same impulse away from the player.
 		Vector3 direction = transform.position - target.transform.position;
-		foreach (Rigidbody tRigidBody in rigidBodies) {
-			tRigidBody.AddForce(direction.normalized * DIE_FORCE,ForceMode.Impulse); //it's actually just a multiplication factor
+		foreach (Rigidbody body in rigidBodies) {
+			body.AddForce(direction.normalized * DIE_FORCE,ForceMode.Impulse); //it's actually just a multiplication factor
 		}
 	}
 	
@@ -376,7 +376,7 @@ public class enemy_movement : MonoBehaviour {
 		Vector3 intermediateTarget = Vector3.zero;
 		// Up to 100 steps of ANGULAR_INTERVAL; the first free direction gives a point 5 units out,
 		// and if every step is blocked the result is Vector3.zero.
-		for(int AI_INTERVAL_ID = 100; AI_INTERVAL_ID>0; AI_INTERVAL_ID--) {
+		for(int stepsLeft = 100; stepsLeft>0; stepsLeft--) {
 			float oldX = curRay.direction.x;
 			float oldZ = curRay.direction.z;
 			Vector3 rotated = curRay.direction;

@@ -24,13 +24,13 @@ public class enemy_ragdoll : MonoBehaviour
 	/// </summary>
 	public AudioSource PlayLayeredSound (AudioClip clip, float volume, System.Object sounddesc) 
 	{
-		var mysource = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
-		mysource.clip = clip;
-		mysource.volume = volume;
-		mysource.rolloffFactor = 0.1f;
-		mysource.Play();
-		Destroy(mysource, (clip.length + 1));
-		return mysource;
+		var audioSource = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
+		audioSource.clip = clip;
+		audioSource.volume = volume;
+		audioSource.rolloffFactor = 0.1f;
+		audioSource.Play();
+		Destroy(audioSource, (clip.length + 1));
+		return audioSource;
 	}
 	
 	public void Start ()
@@ -66,22 +66,22 @@ public class enemy_ragdoll : MonoBehaviour
 				skinRenderer = (SkinnedMeshRenderer)gameObject.GetComponentInChildren(typeof(SkinnedMeshRenderer));
 				// A Transparent/Diffuse copy of the skin material, with texture and colour carried
 				// over and alpha at 1, lets the fade change alpha.
-				Material tempFadingMaterial = new Material(Shader.Find("Transparent/Diffuse"));
-				tempFadingMaterial.mainTexture = (Texture)Boo.Lang.Runtime.RuntimeServices.Coerce(skinRenderer.material.mainTexture, typeof(Texture));//Coerce - Change an arguments type-tag to a specific type
-				tempFadingMaterial.color = skinRenderer.material.color;
+				Material fadingMaterial = new Material(Shader.Find("Transparent/Diffuse"));
+				fadingMaterial.mainTexture = (Texture)Boo.Lang.Runtime.RuntimeServices.Coerce(skinRenderer.material.mainTexture, typeof(Texture));//Coerce - Change an arguments type-tag to a specific type
+				fadingMaterial.color = skinRenderer.material.color;
 				var tempColor = new Color();
-				tempColor = tempFadingMaterial.color;
+				tempColor = fadingMaterial.color;
 				float tempFloat = 1f;
 				tempColor.a = tempFloat;
-				tempFadingMaterial.color = tempColor;
+				fadingMaterial.color = tempColor;
 				Destroy(skinRenderer.material);
-				skinRenderer.material = tempFadingMaterial;				
+				skinRenderer.material = fadingMaterial;				
 				// Kinematic bodies with no collisions keep the corpse still while it fades.
-				Component[] tempRigidBodies = (gameObject.GetComponentsInChildren(typeof(Rigidbody)));
-				foreach (Rigidbody tempRigidBody in tempRigidBodies){
-					tempRigidBody.isKinematic = true;
-					tempRigidBody.freezeRotation = true;
-					tempRigidBody.detectCollisions = false;
+				Component[] rigidBodies = (gameObject.GetComponentsInChildren(typeof(Rigidbody)));
+				foreach (Rigidbody body in rigidBodies){
+					body.isKinematic = true;
+					body.freezeRotation = true;
+					body.detectCollisions = false;
 				}
 				state = State.FADING;
 				// Decrement only when this ragdoll was counted in Start, so the shared count stays

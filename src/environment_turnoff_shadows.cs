@@ -10,12 +10,12 @@ public class environment_turnoff_shadows : MonoBehaviour
 	/// </summary>
 	public void Start ()
 	{
-		IEnumerator tempEnumerator = Boo.Lang.Runtime.RuntimeServices.GetEnumerable(gameObject.GetComponentsInChildren(typeof(Renderer))).GetEnumerator();
-		while (tempEnumerator.MoveNext())
+		IEnumerator enumerator = Boo.Lang.Runtime.RuntimeServices.GetEnumerable(gameObject.GetComponentsInChildren(typeof(Renderer))).GetEnumerator();
+		while (enumerator.MoveNext())
 		{
-			Renderer i = (Renderer)tempEnumerator.Current;
+			Renderer childRenderer = (Renderer)enumerator.Current;
 			{
-				i.castShadows = false;
+				childRenderer.castShadows = false;
 			}
 		}
 		

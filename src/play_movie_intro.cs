@@ -13,7 +13,7 @@ public class play_movie_intro : MonoBehaviour
 	public void Update ()
 	{
 		var tampTRUE = true;
-		object tempTexture = movie.texture;
+		object videoTex = movie.texture;
 		// Setup runs once, and only when the texture is a MovieTexture; otherwise it is retried
 		// every frame.
 		if(!played)
@@ -22,12 +22,12 @@ public class play_movie_intro : MonoBehaviour
 			transform.position = Vector3.zero;
 			transform.localScale = Vector3.zero;
 			movie.pixelInset =  new Rect(0, 0, Screen.width, Screen.height);
-			if (tempTexture is MovieTexture)
+			if (videoTex is MovieTexture)
 			{
-				UnityScript.Lang.UnityRuntimeServices.Invoke(tempTexture, "Play", new object[]{}, typeof(MonoBehaviour));
-				audio2.clip = (AudioClip)Boo.Lang.Runtime.RuntimeServices.Coerce(Boo.Lang.Runtime.RuntimeServices.GetProperty(tempTexture, "audioClip"), typeof(AudioClip));
+				UnityScript.Lang.UnityRuntimeServices.Invoke(videoTex, "Play", new object[]{}, typeof(MonoBehaviour));
+				audio2.clip = (AudioClip)Boo.Lang.Runtime.RuntimeServices.Coerce(Boo.Lang.Runtime.RuntimeServices.GetProperty(videoTex, "audioClip"), typeof(AudioClip));
 				audio2.Play();
-				palying = Boo.Lang.Runtime.RuntimeServices.UnboxBoolean(Boo.Lang.Runtime.RuntimeServices.GetProperty(tempTexture, "isPlaying"));
+				palying = Boo.Lang.Runtime.RuntimeServices.UnboxBoolean(Boo.Lang.Runtime.RuntimeServices.GetProperty(videoTex, "isPlaying"));
 				played = true;
 			}
 		}

@@ -76,7 +76,7 @@ public class player_animation : MonoBehaviour
 		
 		if(isAttacking)
 		{
-			var attackTime2 = Time.time-attackStartTime;
+			var attackTime = Time.time-attackStartTime;
 			if(attackType == 1)
 			{
 				// During the attack, send a message to the player so that
@@ -84,13 +84,13 @@ public class player_animation : MonoBehaviour
 				SendMessage("OnAttackUpdate",animation["slash"].time,SendMessageOptions.DontRequireReceiver);
 				// The attack ends on elapsed time against the clip length, not on clip state, so
 				// it still ends after a hit has stopped the slash.
-				if(attackTime2 >= animation["slash"].length)
+				if(attackTime >= animation["slash"].length)
 					isAttacking = false;
 			}
 			else if(attackType == 2)
 			{
 				SendMessage("OnAttackUpdate",animation["quickslash"].time,SendMessageOptions.DontRequireReceiver);
-				if(attackTime2 >= animation["quickslash"].length)
+				if(attackTime >= animation["quickslash"].length)
 					isAttacking = false;
 			}
 		}
@@ -125,9 +125,9 @@ public class player_animation : MonoBehaviour
 		
 		if(isScaring)
 		{
-			var scareTime2 = Time.time - scareStartTime;
+			var scareTime = Time.time - scareStartTime;
 			SendMessage("OnScareUpdate",animation["scare"].time,SendMessageOptions.DontRequireReceiver);
-			if(scareTime2 >= animation["scare"].length)
+			if(scareTime >= animation["scare"].length)
 			{
 				isScaring= false;
 				SendMessage("OnScareEnd",SendMessageOptions.DontRequireReceiver);

@@ -118,19 +118,19 @@ public class player_movement : MonoBehaviour
 		}
 //STAIR BOX		
 		Vector3 curCubeLocation = new Vector3(25.72924f,3.339405f,3.774205f);
-		Vector3 cureTedPedestalLocation = new Vector3(24.27268f,3.339405f,5.159105f);//T.pedestal
+		Vector3 curTedPedestalLocation = new Vector3(24.27268f,3.339405f,5.159105f);//T.pedestal
 		// Below cube height, positions in the pedestal strip are pushed to its +x side.
-		if( transform.position.x < (cureTedPedestalLocation.x+0.2f) && 
-		    	transform.position.x > (cureTedPedestalLocation.x-0.2f) &&
+		if( transform.position.x < (curTedPedestalLocation.x+0.2f) && 
+		    	transform.position.x > (curTedPedestalLocation.x-0.2f) &&
 		    	transform.position.z > (curCubeLocation.z-0.2f) && 
-		    	transform.position.z < (cureTedPedestalLocation.z) &&
+		    	transform.position.z < (curTedPedestalLocation.z) &&
 		    	transform.position.y < curCubeLocation.y ) {
-			transform.position = new Vector3( (cureTedPedestalLocation.x+0.2f), (transform.position.y), (transform.position.z) );
+			transform.position = new Vector3( (curTedPedestalLocation.x+0.2f), (transform.position.y), (transform.position.z) );
 		}
 		
 		if( transform.position.z < (curCubeLocation.z+0.2f) && 
 		    	transform.position.z > curCubeLocation.z &&
-		    	transform.position.x > cureTedPedestalLocation.x && 
+		    	transform.position.x > curTedPedestalLocation.x && 
 		    	transform.position.x < curCubeLocation.x &&
 		    	transform.position.y < curCubeLocation.y) {
 			transform.position = new Vector3( (transform.position.x), (transform.position.y), (curCubeLocation.z+0.2f) );

@@ -28,18 +28,18 @@ public class splatterCore : MonoBehaviour
 			i = checked(i + 1);
 			// Only the direction matters to the ray, not its length. TransformDirection turns it
 			// by this transform's rotation.
-			Vector3 vector = base.transform.TransformDirection(UnityEngine.Random.onUnitSphere * 5);
-			if (Physics.Raycast(base.transform.position, vector, out this.hit, 10f, this.layer1))
+			Vector3 direction = base.transform.TransformDirection(UnityEngine.Random.onUnitSphere * 5);
+			if (Physics.Raycast(base.transform.position, direction, out this.hit, 10f, this.layer1))
 			{
 				System.Object dripInstance;
 				// Lifted 0.1 units off the surface, with its up axis along the hit normal.
 				dripInstance = UnityEngine.Object.Instantiate(this.drip, this.hit.point + this.hit.normal * 0.1f, Quaternion.FromToRotation(Vector3.up, this.hit.normal));
-				float value;
+				float scaleFactor;
 				// One random factor for both x and z keeps the footprint proportionate while y is
 				// untouched. A factor near 0 makes the drip almost invisible.
-				value = UnityEngine.Random.value;
+				scaleFactor = UnityEngine.Random.value;
 				System.Object scaledX;
-				scaledX = RuntimeServices.InvokeBinaryOperator("op_Multiply", RuntimeServices.GetProperty(RuntimeServices.GetProperty(RuntimeServices.GetProperty(dripInstance, "transform"), "localScale"), "x"), value);
+				scaledX = RuntimeServices.InvokeBinaryOperator("op_Multiply", RuntimeServices.GetProperty(RuntimeServices.GetProperty(RuntimeServices.GetProperty(dripInstance, "transform"), "localScale"), "x"), scaleFactor);
 				System.Object transformX;
 				transformX = RuntimeServices.GetProperty(dripInstance, "transform");
 				System.Object scaleX;
@@ -49,7 +49,7 @@ public class splatterCore : MonoBehaviour
 				// transform. Without this the scale change is lost.
 				UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[] { new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(transformX, "localScale", scaleX), new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(dripInstance, "transform", transformX) });
 				System.Object scaledZ;
-				scaledZ = RuntimeServices.InvokeBinaryOperator("op_Multiply", RuntimeServices.GetProperty(RuntimeServices.GetProperty(RuntimeServices.GetProperty(dripInstance, "transform"), "localScale"), "z"), value);
+				scaledZ = RuntimeServices.InvokeBinaryOperator("op_Multiply", RuntimeServices.GetProperty(RuntimeServices.GetProperty(RuntimeServices.GetProperty(dripInstance, "transform"), "localScale"), "z"), scaleFactor);
 				System.Object transformZ;
 				transformZ = RuntimeServices.GetProperty(dripInstance, "transform");
 				System.Object scaleZ;

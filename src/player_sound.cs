@@ -81,11 +81,11 @@ public class player_sound : MonoBehaviour
 	{
 		this.bearVolume = 1f;
 		this.girlVolume = 1f;
-		this.stepsVolume = 0.300000011920929f;
+		this.stepsVolume = 0.3f;
 		this.secondsBetweenLeftRight = 0.5f;
-		this.landVolume = 0.300000011920929f;
+		this.landVolume = 0.3f;
 		this.slashVolume = 1f;
-		this.slashSoundDelay = 0.4000000059604645f;
+		this.slashSoundDelay = 0.4f;
 		this.slashGoing = false;
 		this.isIdle = false;
 		this.secondsBetweenIdleSound = 15f;
@@ -93,7 +93,7 @@ public class player_sound : MonoBehaviour
 		this.fillVolume = 1f;
 		this.leakVolume = 1f;
 		this.scareGoing = false;
-		this.scareSoundDelay = 0.4000000059604645f;
+		this.scareSoundDelay = 0.4f;
 		this.secondsToDoingBadSound = 20;
 		this.secondsToDoingGoodSound = 20;
 		this.scrapeVolume = 1f;
@@ -101,13 +101,12 @@ public class player_sound : MonoBehaviour
 	
 	public virtual void Start()
 	{
-		player_sound self = (player_sound)this;
 		this.controller = (CharacterController)GetComponent(typeof(CharacterController));
 		this.directorScript = (director_tweak_vars)GameObject.Find("Director").GetComponent(typeof(director_tweak_vars));
 		this.animScript = (player_animation)GetComponent(typeof(player_animation));
 		this.bloodScript = (player_bloodpoints)GetComponent(typeof(player_bloodpoints));
 		// Replaces the inspector value, so step spacing shrinks as playerSpeed grows.
-		this.secondsBetweenLeftRight = (float)(1 / this.directorScript.playerSpeed) * 1.25f;
+		this.secondsBetweenLeftRight = 1 / this.directorScript.playerSpeed * 1.25f;
 		this.rightSource = (AudioSource)this.gameObject.AddComponent(typeof(AudioSource));
 		this.leftSource = (AudioSource)this.gameObject.AddComponent(typeof(AudioSource));
 		// The two step sources persist and are reused. Every other sound gets its own temporary
@@ -117,7 +116,7 @@ public class player_sound : MonoBehaviour
 		this.startOfRight = this.startOfLeft = 0;
 		// The opening line occupies the bear channel, so idle, hurt and other bear lines wait
 		// until it is destroyed.
-		this.bearSource = (AudioSource)self.PlayLayeredSound(this.firstClip, this.bearVolume, "firstSound");
+		this.bearSource = PlayLayeredSound(this.firstClip, this.bearVolume, "firstSound");
 	}
 	
 	/// <summary>
@@ -137,20 +136,17 @@ public class player_sound : MonoBehaviour
 	
 	public virtual void PlayFootStep(AudioSource source, object orientation)
 	{
-		AudioSource audioSource = source;
 		AudioClip audioClip;
 		// Any orientation other than "Left" picks from the right-foot clips.
 		if (RuntimeServices.EqualityOperator(orientation, "Left"))
 		{
-			AudioClip[] clips = this.leftFootClips;
-			audioClip = clips[RuntimeServices.NormalizeArrayIndex(clips, UnityEngine.Random.Range(0, this.leftFootClips.Length))];
+			audioClip = leftFootClips[RuntimeServices.NormalizeArrayIndex(leftFootClips, UnityEngine.Random.Range(0, this.leftFootClips.Length))];
 		}
 		else
 		{
-			AudioClip[] clips = this.rightFootClips;
-			audioClip = clips[RuntimeServices.NormalizeArrayIndex(clips, UnityEngine.Random.Range(0, this.rightFootClips.Length))];
+			audioClip = rightFootClips[RuntimeServices.NormalizeArrayIndex(rightFootClips, UnityEngine.Random.Range(0, this.rightFootClips.Length))];
 		}
-		audioSource.clip = audioClip;
+		source.clip = audioClip;
 		source.Play();
 	}
 	
@@ -177,11 +173,9 @@ public class player_sound : MonoBehaviour
 	{
 		// Cleared for each attack so OnAttackUpdate plays exactly one slash.
 		this.slashGoing = false;
-		if (!(bool)girlSource)
+		if (!girlSource)
 		{
-			player_sound self = (player_sound)this;
-			AudioClip[] clips = this.girlHitClips;
-			girlSource = (AudioSource)self.PlayLayeredSound(clips[RuntimeServices.NormalizeArrayIndex(clips, UnityEngine.Random.Range(0, this.girlHitClips.Length))], this.girlVolume, "HitSound");
+			girlSource = PlayLayeredSound(girlHitClips[RuntimeServices.NormalizeArrayIndex(girlHitClips, UnityEngine.Random.Range(0, this.girlHitClips.Length))], this.girlVolume, "HitSound");
 		}
 	}
 	
@@ -190,9 +184,7 @@ public class player_sound : MonoBehaviour
 		// The slash fires on the first update where animation time reaches slashSoundDelay.
 		if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThanOrEqual", animTime, this.slashSoundDelay)) && !this.slashGoing)
 		{
-			player_sound self = (player_sound)this;
-			AudioClip[] clips = this.slashClips;
-			attackSource = (AudioSource)self.PlayLayeredSound(clips[RuntimeServices.NormalizeArrayIndex(clips, UnityEngine.Random.Range(0, this.slashClips.Length))], this.slashVolume, "AttackSound");
+			attackSource = PlayLayeredSound(slashClips[RuntimeServices.NormalizeArrayIndex(slashClips, UnityEngine.Random.Range(0, this.slashClips.Length))], this.slashVolume, "AttackSound");
 			this.slashGoing = true;
 		}
 		startOfRight = (startOfLeft = 0);
@@ -209,16 +201,13 @@ public class player_sound : MonoBehaviour
 		// being hit cuts either one.
 		if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThanOrEqual", this.scareSoundDelay, animTime)) && !this.scareGoing)
 		{
-			player_sound self = (player_sound)this;
-			AudioClip[] clips = this.scareClips;
-			attackSource = (AudioSource)self.PlayLayeredSound(clips[RuntimeServices.NormalizeArrayIndex(clips, UnityEngine.Random.Range(0, this.scareClips.Length))], this.slashVolume, "ScareSound");
+			attackSource = PlayLayeredSound(scareClips[RuntimeServices.NormalizeArrayIndex(scareClips, UnityEngine.Random.Range(0, this.scareClips.Length))], this.slashVolume, "ScareSound");
 			this.scareGoing = true;
 		}
 	}
 	
 	public virtual void OnWalkUpdate()
 	{
-		player_sound self = (player_sound)this;
 		// This branch starts a walk when both times are 0 and neither foot is playing. With a 0.5
 		// s gap and a start at t=10, left plays at 10, right at 10.5 once startOfLeft+0.5 is
 		// reached, and left again at 11.0 via startOfRight+0.5. Each step also waits until its own
@@ -227,43 +216,38 @@ public class player_sound : MonoBehaviour
 		{
 			this.startOfLeft = UnityEngine.Time.time;
 			this.startOfRight = this.secondsBetweenLeftRight + UnityEngine.Time.time;
-			self.PlayFootStep(this.leftSource, "Left");
+			PlayFootStep(this.leftSource, "Left");
 		}
 		else if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThanOrEqual", RuntimeServices.InvokeBinaryOperator("op_Addition", this.startOfLeft, this.secondsBetweenLeftRight), UnityEngine.Time.time)) && !this.rightSource.isPlaying)
 		{
 			this.startOfRight = UnityEngine.Time.time;
 			this.startOfLeft = this.secondsBetweenLeftRight + UnityEngine.Time.time;
-			self.PlayFootStep(this.rightSource, "Right");
+			PlayFootStep(this.rightSource, "Right");
 		}
 		else if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThanOrEqual", RuntimeServices.InvokeBinaryOperator("op_Addition", this.startOfRight, this.secondsBetweenLeftRight), UnityEngine.Time.time)) && !this.leftSource.isPlaying)
 		{
 			this.startOfLeft = UnityEngine.Time.time;
 			this.startOfRight = this.secondsBetweenLeftRight + UnityEngine.Time.time;
-			self.PlayFootStep(this.leftSource, "Left");
+			PlayFootStep(this.leftSource, "Left");
 		}
 		// The scrape restarts whenever its source has been destroyed, which leaves about a
 		// one-second gap between clips.
-		if (!(bool)this.scrapeSource)
+		if (!this.scrapeSource)
 		{
-			AudioClip[] clips = this.scrapeClips;
-			scrapeSource = (AudioSource)self.PlayLayeredSound(clips[RuntimeServices.NormalizeArrayIndex(clips, UnityEngine.Random.Range(0, this.scrapeClips.Length))], this.scrapeVolume, "ScrapeSound");
+			scrapeSource = PlayLayeredSound(scrapeClips[RuntimeServices.NormalizeArrayIndex(scrapeClips, UnityEngine.Random.Range(0, this.scrapeClips.Length))], this.scrapeVolume, "ScrapeSound");
 		}
 	}
 	
 	public virtual void OnLand()
 	{
-		player_sound self = (player_sound)this;
-		AudioClip[] clips = this.footLandClips;
-		self.PlayLayeredSound(clips[RuntimeServices.NormalizeArrayIndex(clips, UnityEngine.Random.Range(0, this.footLandClips.Length))], this.landVolume, "LandSound");
+		PlayLayeredSound(footLandClips[RuntimeServices.NormalizeArrayIndex(footLandClips, UnityEngine.Random.Range(0, this.footLandClips.Length))], this.landVolume, "LandSound");
 	}
 	
 	public virtual void OnJump()
 	{
-		if (!(bool)girlSource)
+		if (!girlSource)
 		{
-			player_sound self = (player_sound)this;
-			AudioClip[] clips = this.girlJumpClips;
-			girlSource = (AudioSource)self.PlayLayeredSound(clips[RuntimeServices.NormalizeArrayIndex(clips, UnityEngine.Random.Range(0, this.girlJumpClips.Length))], this.girlVolume, "JumpSound");
+			girlSource = PlayLayeredSound(girlJumpClips[RuntimeServices.NormalizeArrayIndex(girlJumpClips, UnityEngine.Random.Range(0, this.girlJumpClips.Length))], this.girlVolume, "JumpSound");
 		}
 	}
 	
@@ -276,11 +260,9 @@ public class player_sound : MonoBehaviour
 	{
 		// While the bear channel is busy, the idle line is retried every frame until the channel
 		// frees.
-		if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThanOrEqual", RuntimeServices.InvokeBinaryOperator("op_Addition", this.startIdle, this.secondsBetweenIdleSound), UnityEngine.Time.time)) && !(bool)this.bearSource)
+		if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThanOrEqual", RuntimeServices.InvokeBinaryOperator("op_Addition", this.startIdle, this.secondsBetweenIdleSound), UnityEngine.Time.time)) && !this.bearSource)
 		{
-			player_sound self = (player_sound)this;
-			AudioClip[] clips = this.idleClips;
-			bearSource = (AudioSource)self.PlayLayeredSound(clips[RuntimeServices.NormalizeArrayIndex(clips, UnityEngine.Random.Range(0, this.idleClips.Length))], this.bearVolume, "idleSound");
+			bearSource = PlayLayeredSound(idleClips[RuntimeServices.NormalizeArrayIndex(idleClips, UnityEngine.Random.Range(0, this.idleClips.Length))], this.bearVolume, "idleSound");
 			this.startIdle = UnityEngine.Time.time;
 		}
 		startOfRight = (startOfLeft = 0);
@@ -292,26 +274,20 @@ public class player_sound : MonoBehaviour
 		// blocked by a channel.
 		if (bloodScript.blood > 0)
 		{
-			player_sound self = (player_sound)this;
-			AudioClip[] clips = this.leakClips;
-			self.PlayLayeredSound(clips[RuntimeServices.NormalizeArrayIndex(clips, UnityEngine.Random.Range(0, this.leakClips.Length))], this.leakVolume, "leakSound");
+			PlayLayeredSound(leakClips[RuntimeServices.NormalizeArrayIndex(leakClips, UnityEngine.Random.Range(0, this.leakClips.Length))], this.leakVolume, "leakSound");
 		}
-		if (!(bool)bearSource)
+		if (!bearSource)
 		{
-			player_sound self = (player_sound)this;
-			AudioClip[] clips = this.hurtClips;
-			bearSource = (AudioSource)self.PlayLayeredSound(clips[RuntimeServices.NormalizeArrayIndex(clips, UnityEngine.Random.Range(0, this.hurtClips.Length))], this.bearVolume, "hurtSound");
+			bearSource = PlayLayeredSound(hurtClips[RuntimeServices.NormalizeArrayIndex(hurtClips, UnityEngine.Random.Range(0, this.hurtClips.Length))], this.bearVolume, "hurtSound");
 		}
 		// Cuts off a slash or scare sound that is still playing.
-		if ((bool)this.attackSource)
+		if (this.attackSource)
 		{
 			UnityEngine.Object.Destroy(attackSource);
 		}
-		if (!(bool)girlSource)
+		if (!girlSource)
 		{
-			player_sound self = (player_sound)this;
-			AudioClip[] clips = this.girlHurtClips;
-			girlSource = (AudioSource)self.PlayLayeredSound(clips[RuntimeServices.NormalizeArrayIndex(clips, UnityEngine.Random.Range(0, this.girlHurtClips.Length))], this.girlVolume, "HurtSound");
+			girlSource = PlayLayeredSound(girlHurtClips[RuntimeServices.NormalizeArrayIndex(girlHurtClips, UnityEngine.Random.Range(0, this.girlHurtClips.Length))], this.girlVolume, "HurtSound");
 		}
 		// Restarts the wait before the next praise line.
 		this.lastBeingHitTimer = UnityEngine.Time.time;
@@ -319,29 +295,23 @@ public class player_sound : MonoBehaviour
 	
 	public virtual void OnHitEnemy()
 	{
-		if (!(bool)this.bearSource)
+		if (!this.bearSource)
 		{
-			player_sound self = (player_sound)this;
-			AudioClip[] clips = this.hitClips;
-			bearSource = (AudioSource)self.PlayLayeredSound(clips[RuntimeServices.NormalizeArrayIndex(clips, UnityEngine.Random.Range(0, this.hitClips.Length))], this.bearVolume, "hitSound");
+			bearSource = PlayLayeredSound(hitClips[RuntimeServices.NormalizeArrayIndex(hitClips, UnityEngine.Random.Range(0, this.hitClips.Length))], this.bearVolume, "hitSound");
 		}
 	}
 	
 	public virtual void OnKillEnemy()
 	{
-		if (!(bool)this.bearSource)
+		if (!this.bearSource)
 		{
-			player_sound self = (player_sound)this;
-			AudioClip[] clips = this.killClips;
-			bearSource = (AudioSource)self.PlayLayeredSound(clips[RuntimeServices.NormalizeArrayIndex(clips, UnityEngine.Random.Range(0, this.killClips.Length))], this.bearVolume, "killSound");
+			bearSource = PlayLayeredSound(killClips[RuntimeServices.NormalizeArrayIndex(killClips, UnityEngine.Random.Range(0, this.killClips.Length))], this.bearVolume, "killSound");
 		}
 	}
 	
 	public virtual void OnHitBlood()
 	{
-		player_sound self = (player_sound)this;
-		AudioClip[] fillChoices = this.fillClips;
-		self.PlayLayeredSound(fillChoices[RuntimeServices.NormalizeArrayIndex(fillChoices, UnityEngine.Random.Range(0, this.fillClips.Length))], this.fillVolume, "fillSound");
+		PlayLayeredSound(fillClips[RuntimeServices.NormalizeArrayIndex(fillClips, UnityEngine.Random.Range(0, this.fillClips.Length))], this.fillVolume, "fillSound");
 		// bearFullClips needs at least six entries. Element 5 plays the first time blood reaches
 		// full and cuts any bear line. playedFullInstruct is never cleared here, so it plays once
 		// per component lifetime.
@@ -350,24 +320,22 @@ public class player_sound : MonoBehaviour
 			if (!this.playedFullInstruct)
 			{
 				// Stop does not destroy the old source; it is still removed on its own timer.
-				if ((bool)this.bearSource)
+				if (this.bearSource)
 				{
 					this.bearSource.Stop();
 				}
-				bearSource = (AudioSource)self.PlayLayeredSound(this.bearFullClips[5], this.bearVolume, "FullSound");
+				bearSource = PlayLayeredSound(this.bearFullClips[5], this.bearVolume, "FullSound");
 				this.playedFullInstruct = true;
 			}
 			// Skipped right after the instruction line, since bearSource was just assigned.
-			if (!(bool)this.bearSource)
+			if (!this.bearSource)
 			{
-				AudioClip[] fullChoices = this.bearFullClips;
-				bearSource = (AudioSource)self.PlayLayeredSound(fullChoices[RuntimeServices.NormalizeArrayIndex(fullChoices, UnityEngine.Random.Range(0, this.bearFullClips.Length))], this.bearVolume, "bearFullSound");
+				bearSource = PlayLayeredSound(bearFullClips[RuntimeServices.NormalizeArrayIndex(bearFullClips, UnityEngine.Random.Range(0, this.bearFullClips.Length))], this.bearVolume, "bearFullSound");
 			}
 		}
-		else if (!(bool)this.bearSource)
+		else if (!this.bearSource)
 		{
-			AudioClip[] bearFillChoices = this.bearFillClips;
-			bearSource = (AudioSource)self.PlayLayeredSound(bearFillChoices[RuntimeServices.NormalizeArrayIndex(bearFillChoices, UnityEngine.Random.Range(0, this.bearFillClips.Length))], this.bearVolume, "bearFillSound");
+			bearSource = PlayLayeredSound(bearFillClips[RuntimeServices.NormalizeArrayIndex(bearFillClips, UnityEngine.Random.Range(0, this.bearFillClips.Length))], this.bearVolume, "bearFillSound");
 		}
 		// Restarts the wait before the next doing-bad reminder.
 		this.lastHarvestTimer = UnityEngine.Time.time;
@@ -379,39 +347,33 @@ public class player_sound : MonoBehaviour
 	
 	public virtual void OnDoingBad()
 	{
-		if (!(bool)this.bearSource)
+		if (!this.bearSource)
 		{
-			player_sound self = (player_sound)this;
-			AudioClip[] clips = this.badClips;
-			bearSource = (AudioSource)self.PlayLayeredSound(clips[RuntimeServices.NormalizeArrayIndex(clips, UnityEngine.Random.Range(0, this.badClips.Length))], this.bearVolume, "doingBadSound");
+			bearSource = PlayLayeredSound(badClips[RuntimeServices.NormalizeArrayIndex(badClips, UnityEngine.Random.Range(0, this.badClips.Length))], this.bearVolume, "doingBadSound");
 		}
 	}
 	
 	public virtual void OnDoingGood()
 	{
-		if (!(bool)this.bearSource)
+		if (!this.bearSource)
 		{
-			player_sound self = (player_sound)this;
-			AudioClip[] clips = this.goodClips;
-			bearSource = (AudioSource)self.PlayLayeredSound(clips[RuntimeServices.NormalizeArrayIndex(clips, UnityEngine.Random.Range(0, this.goodClips.Length))], this.bearVolume, "doingGoodSound");
+			bearSource = PlayLayeredSound(goodClips[RuntimeServices.NormalizeArrayIndex(goodClips, UnityEngine.Random.Range(0, this.goodClips.Length))], this.bearVolume, "doingGoodSound");
 		}
 	}
 	
 	public virtual void OnFailed()
 	{
-		player_sound self = (player_sound)this;
-		self.PlayLayeredSound(this.bells, 0.7f, "BellSound");
+		PlayLayeredSound(this.bells, 0.7f, "BellSound");
 		Invoke("SayFail", 3f);
 	}
 	
 	public virtual void SayFail()
 	{
-		player_sound self = (player_sound)this;
-		if ((bool)this.bearSource)
+		if (this.bearSource)
 		{
 			this.bearSource.Stop();
 		}
-		bearSource = (AudioSource)self.PlayLayeredSound(this.failClip, this.bearVolume, "FailSound");
+		bearSource = PlayLayeredSound(this.failClip, this.bearVolume, "FailSound");
 		Invoke("GoMenu", 8f);
 	}
 	

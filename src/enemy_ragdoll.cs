@@ -56,7 +56,6 @@ public class enemy_ragdoll : MonoBehaviour
 	
 	public void Update ()
 	{
-		var tampTRUE = true;
 		timer -= Time.deltaTime;
 		switch (state)
 		{
@@ -67,13 +66,11 @@ public class enemy_ragdoll : MonoBehaviour
 				// A Transparent/Diffuse copy of the skin material, with texture and colour carried
 				// over and alpha at 1, lets the fade change alpha.
 				Material fadingMaterial = new Material(Shader.Find("Transparent/Diffuse"));
-				fadingMaterial.mainTexture = (Texture)Boo.Lang.Runtime.RuntimeServices.Coerce(skinRenderer.material.mainTexture, typeof(Texture));//Coerce - Change an arguments type-tag to a specific type
+				fadingMaterial.mainTexture = skinRenderer.material.mainTexture;
 				fadingMaterial.color = skinRenderer.material.color;
-				var tempColor = new Color();
-				tempColor = fadingMaterial.color;
-				float tempFloat = 1f;
-				tempColor.a = tempFloat;
-				fadingMaterial.color = tempColor;
+				Color opaqueColor = fadingMaterial.color;
+				opaqueColor.a = 1f;
+				fadingMaterial.color = opaqueColor;
 				Destroy(skinRenderer.material);
 				skinRenderer.material = fadingMaterial;				
 				// Kinematic bodies with no collisions keep the corpse still while it fades.
@@ -86,7 +83,7 @@ public class enemy_ragdoll : MonoBehaviour
 				state = State.FADING;
 				// Decrement only when this ragdoll was counted in Start, so the shared count stays
 				// balanced.
-				if (emitter.emit == tampTRUE)
+				if (emitter.emit)
 				{
 					directorScript.enemyRagdolls = (directorScript.enemyRagdolls - 1);
 					emitter.emit = false;
@@ -105,12 +102,9 @@ public class enemy_ragdoll : MonoBehaviour
 			
 			// Alpha follows the time left, e.g. 0.25 s of 0.5 s gives 0.5. Destroy takes effect at
 			// frame end, so this still runs on the last frame.
-			float tempFloat1 = (timer / TIME_FADEOUT);
-			var tempColor1 = new Color();
-			tempColor1 = skinRenderer.material.color;
-			float tempFloat2 = tempFloat1;
-			tempColor1.a = tempFloat2;
-			skinRenderer.material.color = tempColor1;
+			Color fadeColor = skinRenderer.material.color;
+			fadeColor.a = timer / TIME_FADEOUT;
+			skinRenderer.material.color = fadeColor;
 			break;
 		}
 	}

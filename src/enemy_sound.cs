@@ -60,8 +60,8 @@ public class enemy_sound : MonoBehaviour
 		// Step interval is 1 / enemySpeed[type] * 1.3, e.g. speed 2 gives 0.65 s. The backing-up
 		// interval uses 0.5, giving 0.25 s. type comes from SetType, so it has to be set before
 		// Start.
-		secondsBetweenLeftRight = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Multiply", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Division", 1, Boo.Lang.Runtime.RuntimeServices.GetSlice(directorScript, "enemySpeed", ((System.Object[])(new System.Object[]{type})))), 1.3f));
-		secondsBetweenLeftRightBack = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Multiply", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Division", 1, Boo.Lang.Runtime.RuntimeServices.GetSlice(directorScript, "enemySpeed", ((System.Object[])(new System.Object[]{type})))), 0.5f));
+		secondsBetweenLeftRight = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Multiply", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Division", 1, Boo.Lang.Runtime.RuntimeServices.GetSlice(directorScript, "enemySpeed", new System.Object[]{type})), 1.3f));
+		secondsBetweenLeftRightBack = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Multiply", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Division", 1, Boo.Lang.Runtime.RuntimeServices.GetSlice(directorScript, "enemySpeed", new System.Object[]{type})), 0.5f));
 		rightSource = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
 		leftSource = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
 		rightSource.volume = (leftSource.volume = stepsVolume);

@@ -9,7 +9,7 @@ public class finish_zone : MonoBehaviour
 	
 	public void Start ()
 	{
-		System.Object tempPlayer = GameObject.Find("Player").GetComponent(typeof(player_bloodpoints));
+		GameObject.Find("Player").GetComponent(typeof(player_bloodpoints));
 	}
 	
 	public void OnTriggerStay (Collider other)

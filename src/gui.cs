@@ -36,12 +36,9 @@ public class gui : MonoBehaviour
 		bloodScript = (player_bloodpoints)GameObject.Find("Player").GetComponent(typeof(player_bloodpoints));
 		toTex = (GUITexture)gameObject.AddComponent(typeof(GUITexture));
 		// The failure text stays hidden (alpha 0) until time runs out.
-		float tempFloat = 0f;
-		var tempColor = new Color();
-		tempColor = GUITEXT.color;
-		float tempFloat1 = tempFloat;
-		tempColor.a = tempFloat1;
-		GUITEXT.color = tempColor;
+		Color hiddenColor = GUITEXT.color;
+		hiddenColor.a = 0f;
+		GUITEXT.color = hiddenColor;
 	}
 	
 	public void Update ()
@@ -54,12 +51,9 @@ public class gui : MonoBehaviour
 			//its only goes done once.
 			failed = true;
 			//finally make the message visible.
-			float tempFloat = 1f;
-			var tempColor = new Color();
-			tempColor = GUITEXT.color;
-			float tempFloat1 = tempFloat;
-			tempColor.a = tempFloat1;
-			GUITEXT.color = tempColor;
+			Color shownColor = GUITEXT.color;
+			shownColor.a = 1f;
+			GUITEXT.color = shownColor;
 		}
 		
 	}
@@ -179,30 +173,27 @@ public class gui : MonoBehaviour
 		}
 		
 		string seconds_txt = (((seconds < 10))? Boo.Lang.Runtime.RuntimeServices.op_Addition("0", seconds.ToString()) : seconds.ToString());
-		GUI.Label(new Rect((float)((Screen.width - 100)), 10f, 100f, 114f), new GUIContent((Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(minutes.ToString(), ":"), seconds_txt))), teddyStyle);
+		GUI.Label(new Rect(Screen.width - 100, 10f, 100f, 114f), new GUIContent((Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(minutes.ToString(), ":"), seconds_txt))), teddyStyle);
 		// Zero position and scale make pixelInset a plain screen-pixel rectangle, the same one
 		// gui2 uses, so both teddies share one spot.
 		toTex.transform.position = Vector3.zero;
 		toTex.transform.localScale = Vector3.zero;
-		toTex.pixelInset = new Rect((float)((Screen.width - 86)), (float)((Screen.height - 205)), 70f, 86f);
+		toTex.pixelInset = new Rect(Screen.width - 86, Screen.height - 205, 70f, 86f);
 		toTex.texture = teddyTexture[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(teddyTexture, shownTexIdx)];
 		// The current step's texture goes to the other object. The next step's texture is drawn
 		// here.
 		otherTextureObj.SendMessage("OnAlpha", teddyTexture[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(teddyTexture, sendTexIdx)]);
-		float tempFloat = 1f;
+		float alpha = 1f;
 		if (full == false)
 		{
 			// Alpha is the share of the current step already filled, so the next teddy fades in as
 			// blood rises.
-			tempFloat = ((bloodScript.blood - ((bloodScript.fullBloodPoints / 11) * sendTexIdx)) / (bloodScript.fullBloodPoints / 11));
+			alpha = ((bloodScript.blood - ((bloodScript.fullBloodPoints / 11) * sendTexIdx)) / (bloodScript.fullBloodPoints / 11));
 		}
 		
-		float alpha = tempFloat;
-		var tempColor = new Color();
-		tempColor = toTex.color;
-		float tempFloat1 = alpha;
-		tempColor.a = tempFloat1;
-		toTex.color = tempColor;
+		Color teddyColor = toTex.color;
+		teddyColor.a = alpha;
+		toTex.color = teddyColor;
 	}
 	
 	public void Main (){}

@@ -32,7 +32,7 @@ public class gui2 : MonoBehaviour
 	{
 		fromTex.transform.position = Vector3.zero;
 		fromTex.transform.localScale = Vector3.zero;
-		fromTex.pixelInset = new Rect((float)((Screen.width - 86)), (float)((Screen.height - 205)), 70f, 86f);
+		fromTex.pixelInset = new Rect(Screen.width - 86, Screen.height - 205, 70f, 86f);
 		fromTex.texture = fromTexture;
 	}
 	

@@ -12,7 +12,6 @@ public class play_movie_intro : MonoBehaviour
 	
 	public void Update ()
 	{
-		var tampTRUE = true;
 		object videoTex = movie.texture;
 		// Setup runs once, and only when the texture is a MovieTexture; otherwise it is retried
 		// every frame.
@@ -46,7 +45,7 @@ public class play_movie_intro : MonoBehaviour
 		}
 		else
 		{
-			if (buttonDown == tampTRUE)
+			if (buttonDown)
 			{
 				Application.LoadLevel("first");
 			}

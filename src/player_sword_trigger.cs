@@ -36,9 +36,8 @@ public class player_sword_trigger : MonoBehaviour
 			if (RuntimeServices.ToBool(RuntimeServices.Invoke(((enemy_movement)other.GetComponent(typeof(enemy_movement))), "Hit", new object[0])))
 			{
 				SendMessageUpwards("OnKillEnemy", RuntimeServices.GetProperty(((enemy_movement)other.GetComponent(typeof(enemy_movement))), "type"), SendMessageOptions.DontRequireReceiver);
-				System.Object splatInstance;
-				splatInstance = UnityEngine.Object.Instantiate(this.splat, other.gameObject.transform.position, Quaternion.identity);
-				UnityEngine.Object.Destroy((UnityEngine.Object)RuntimeServices.Coerce(splatInstance, typeof(UnityEngine.Object)), 0.5f);
+				UnityEngine.Object splatInstance = UnityEngine.Object.Instantiate(this.splat, other.gameObject.transform.position, Quaternion.identity);
+				UnityEngine.Object.Destroy(splatInstance, 0.5f);
 				UnityScript.Lang.UnityRuntimeServices.Invoke(((enemy_movement)other.GetComponent(typeof(enemy_movement))), "Kill", new object[0], typeof(MonoBehaviour));
 			}
 			else

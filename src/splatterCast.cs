@@ -23,11 +23,10 @@ public class splatterCast : MonoBehaviour
 			RaycastHit raycastHit = new RaycastHit();
 			if (Physics.Raycast(ray, out raycastHit, float.PositiveInfinity))
 			{
-				System.Object splatInstance;
 				// The splat sits 2.5 units off the surface along its normal and is removed after
 				// 0.5 s.
-				splatInstance = UnityEngine.Object.Instantiate(this.splat, raycastHit.point + raycastHit.normal * 2.5f, Quaternion.identity);
-				UnityEngine.Object.Destroy((UnityEngine.Object)RuntimeServices.Coerce(splatInstance, typeof(UnityEngine.Object)), 0.5f);
+				UnityEngine.Object splatInstance = UnityEngine.Object.Instantiate(this.splat, raycastHit.point + raycastHit.normal * 2.5f, Quaternion.identity);
+				UnityEngine.Object.Destroy(splatInstance, 0.5f);
 			}
 		}
 	}

@@ -16,8 +16,8 @@ public class editor_spawnpoint : MonoBehaviour
  	/// </summary>
  	public void OnDrawGizmos()
  	{
-		var target=(Transform)this.transform.Find("Target");
-		var targetChild=(Transform)target.Find("Target");
+		var target=this.transform.Find("Target");
+		var targetChild=target.Find("Target");
 		Gizmos.color=Color.red;
 		Gizmos.DrawLine(this.transform.position,target.position);
 		Gizmos.color=Color.green;
@@ -31,8 +31,8 @@ public class editor_spawnpoint : MonoBehaviour
 	
 	public void Start ()
 	{	
-		var target=(Transform)this.transform.Find("Target");
-		var targetChild=(Transform)target.Find("Target");
+		var target=this.transform.Find("Target");
+		var targetChild=target.Find("Target");
 		var targetPos= target.position;
 		// Waypoints are flattened to y = 0 before any enemy gets them.
 		targetPos.y=0;
@@ -58,8 +58,8 @@ public class editor_spawnpoint : MonoBehaviour
 	
 	public void SpawnBaddie ()
 	{
-		var target=(Transform)this.transform.Find("Target");
-		var targetChild=(Transform)target.Find("Target");
+		var target=this.transform.Find("Target");
+		var targetChild=target.Find("Target");
 		var enemy = Instantiate(SpawnObject) as GameObject;
 		// spawnType must be 0 to 2: it indexes enemySpawnDelay and enemyTextures, which needs
 		// three entries.
@@ -67,16 +67,13 @@ public class editor_spawnpoint : MonoBehaviour
 		switch (spawnType)
 		{
 			case 0:
-				var texture0= enemyTextures[0];
-				((SkinnedMeshRenderer)enemy.GetComponentInChildren(typeof(SkinnedMeshRenderer))).material.mainTexture = texture0;
+				((SkinnedMeshRenderer)enemy.GetComponentInChildren(typeof(SkinnedMeshRenderer))).material.mainTexture = enemyTextures[0];
 				break;
 			case 1:
-				var texture1= enemyTextures[1];
-				((SkinnedMeshRenderer)enemy.GetComponentInChildren(typeof(SkinnedMeshRenderer))).material.mainTexture = texture1;
+				((SkinnedMeshRenderer)enemy.GetComponentInChildren(typeof(SkinnedMeshRenderer))).material.mainTexture = enemyTextures[1];
 				break;
 			case 2:
-				var texture2= enemyTextures[2];
-				((SkinnedMeshRenderer)enemy.GetComponentInChildren(typeof(SkinnedMeshRenderer))).material.mainTexture = texture2;
+				((SkinnedMeshRenderer)enemy.GetComponentInChildren(typeof(SkinnedMeshRenderer))).material.mainTexture = enemyTextures[2];
 				break;
 		}
 		enemy.name="Enemy";
@@ -84,7 +81,7 @@ public class editor_spawnpoint : MonoBehaviour
 		// Moves relative to the prefab's pose, in its local axes.
 		enemy.transform.Translate(this.transform.position);
 		
-		var enemyMovementScript=(((enemy_movement)((Component)enemy.GetComponent(typeof(enemy_movement)))));
+		var enemyMovementScript=(enemy_movement)enemy.GetComponent(typeof(enemy_movement));
 		enemyMovementScript.target=huntTarget;
 		enemyMovementScript.AddWaypoint(target.position);
 		enemyMovementScript.AddWaypoint(targetChild.position);
